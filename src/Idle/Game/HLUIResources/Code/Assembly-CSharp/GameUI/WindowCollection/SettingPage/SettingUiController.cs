@@ -40,6 +40,8 @@ public class SettingUiController : MonoBehaviour
 
 	public GameObject ChangeGuanZhuPage;
 
+	public GameObject ServerListPage;
+
 	[SerializeField]
 	private GameObject GobjZhuCeBtnGuidePoint;
 
@@ -231,6 +233,12 @@ public class SettingUiController : MonoBehaviour
 		ShowPage(ChangeLanguagePage, gameDataService.GetLanguage("LANGUAGE"));
 	}
 
+	public void ShowServerList()
+	{
+		ServerListPage.GetComponent<ServerListController>().CreateServerBtnList(ShowWarningWindowByWindowPage);
+		ShowPage(ServerListPage, gameDataService.GetLanguage("NewSettingWindowTittle_ServeLine"));
+	}
+
 	public void ShowFeedbackList()
 	{
 		FeedbackPage.GetComponent<FeedbackListController>().Inite();
@@ -304,7 +312,7 @@ public class SettingUiController : MonoBehaviour
 			string nickName = jObject["nickName"].ToObject<string>();
 			UpdateUserInfo(nickName, _SelectedUserIcon.IconName);
 			JinxServiceFactory.SharedJinxServiceFactory().GetUserIconDataService().SetCurEquipedUserIconId(_SelectedUserIcon.IconName);
-			JinxHttpClien.SharedJinxHttpClien().UpdateUserInfo(jObject.ToString(), onErrorContinue: false, null, null);
+			JinxHttpClien.SharedJinxHttpClien().UpdateUserInfo(jObject.ToString(), isInSetting: false, null, null);
 		}
 		ReturnToButtonPage();
 	}

@@ -1,0 +1,5 @@
+public static class GuidePanleSFX
+{
+    /// <summary>The guide panel's sounds are off.</summary>
+    public static bool StopALLNoise;
+}

@@ -1,0 +1,4 @@
+public enum JinxGender
+{
+    None, Male, Female
+}

@@ -1,0 +1,4 @@
+public enum PeiYinType
+{
+    English, Chinese
+}

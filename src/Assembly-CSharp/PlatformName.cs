@@ -1,0 +1,4 @@
+public enum PlatformName
+{
+    none, apple, gg, fb
+}

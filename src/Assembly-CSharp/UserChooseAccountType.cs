@@ -1,0 +1,4 @@
+public enum UserChooseAccountType
+{
+    LogIn, SignIn, ChangeAccount, ResetAccount
+}

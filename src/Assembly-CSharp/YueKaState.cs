@@ -1,0 +1,4 @@
+public enum YueKaState
+{
+    None, Active
+}

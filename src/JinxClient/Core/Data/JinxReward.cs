@@ -1,0 +1,5 @@
+public class JinxReward
+{
+    public string rewardType;
+    public int rewardCount;
+}

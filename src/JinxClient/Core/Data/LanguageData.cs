@@ -1,0 +1,5 @@
+public class LanguageData
+{
+    public string LanguageName;
+    public string ShowName;
+}

@@ -1,0 +1,5 @@
+public class PeiYinData
+{
+    public string ShowNameKey;
+    public PeiYinType CurPeiYinType;
+}

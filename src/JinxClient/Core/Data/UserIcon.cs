@@ -1,0 +1,5 @@
+public class UserIcon
+{
+    public string IconName;
+    public string UniqueId;
+}

@@ -1,0 +1,4 @@
+public class YueKaConfig
+{
+    public YueKaState State;
+}

@@ -1,0 +1,41 @@
+using System;
+using System.Globalization;
+
+public class JinxServerTimeServiceImpl
+{
+    public static readonly JinxServerTimeServiceImpl SharedJinxServerTimeService = new JinxServerTimeServiceImpl();
+    public static readonly CultureInfo cultureInfo = CultureInfo.InvariantCulture;
+
+    private long offsetMs;
+    private int serverZone;
+    private long refreshRankTime;
+    private int battleTimes;
+
+    private static long LocalMs => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+
+    public long GetCurSvTimebyms()
+    {
+        return LocalMs + offsetMs;
+    }
+
+    public void SetSvTime(string svTimeMs, int zone)
+    {
+        offsetMs = long.Parse(svTimeMs, cultureInfo) - LocalMs;
+        serverZone = zone;
+    }
+
+    public void SetRefreshRankTime(long time, bool isNotify)
+    {
+        refreshRankTime = time;
+    }
+
+    public void SetBattleTimes(bool isAdd)
+    {
+        battleTimes = isAdd ? battleTimes + 1 : 0;
+    }
+
+    public int GetBattleTimes()
+    {
+        return battleTimes;
+    }
+}

@@ -1,0 +1,19 @@
+using PreviewLabs;
+
+public class HuoBiDataService
+{
+    public int GetCoinCount()
+    {
+        return SunnyPlayerPrefs.Get<int>("CoinCount");
+    }
+
+    public int GetDiamondCount()
+    {
+        return SunnyPlayerPrefs.Get<int>("DiamondCount");
+    }
+
+    public void AddDiamondCount(int count)
+    {
+        SunnyPlayerPrefs.Set("DiamondCount", GetDiamondCount() + count);
+    }
+}

@@ -1,0 +1,31 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using PreviewLabs;
+
+public class JinxEventServiceImpl
+{
+    private static JinxEventServiceImpl _sharedInstance;
+    private bool isDownLoadingEventList;
+
+    public static JinxEventServiceImpl sharedInstance => _sharedInstance ??= new JinxEventServiceImpl();
+
+    public static void ClearsharedInstance()
+    {
+        _sharedInstance = null;
+    }
+
+    public bool GetDownLoadingEventListStatus()
+    {
+        return isDownLoadingEventList;
+    }
+
+    public void SetAllEventList(JObject allEvents)
+    {
+        SunnyPlayerPrefs.Set("AllEventList", allEvents.ToString(Formatting.None));
+    }
+
+    public void SetUserJoinedEvtResults(JObject joinedEvents)
+    {
+        SunnyPlayerPrefs.Set("UserJoinedEvtResults", joinedEvents.ToString(Formatting.None));
+    }
+}

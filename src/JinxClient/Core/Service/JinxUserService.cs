@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class JinxUserService
+{
+    public void DeleteUserPlayerprefsOpenKey()
+    {
+        PlayerPrefs.DeleteKey(FunctionOpenService.OPEN_KEY);
+    }
+}
