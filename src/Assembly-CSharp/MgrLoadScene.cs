@@ -11,6 +11,7 @@ public class MgrLoadScene
     public static void LoadHomeScene()
     {
         GameObject home = instance.home = new GameObject("Home");
+        home.AddComponent<JinxSwichThirdAccount>();
         GameObject uiRoot = new GameObject("UIRoot");
         uiRoot.transform.parent = home.transform;
         SettingUIManager settingUIManager = uiRoot.AddComponent<SettingUIManager>();
