@@ -89,8 +89,6 @@ namespace UnityEngine
             var json = JObject.Parse(text);
             return (T)(Object)new GameObject((string)json["name"], false) { view = json };
         }
-
-        public static Object Load(string path) => Load<GameObject>(path);
     }
 
     static class Views

@@ -23,10 +23,9 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        public UnityWebRequest webRequest { get; internal set; }
     }
 
-    public class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
         static readonly HttpClient client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
         WWWForm form;
@@ -41,7 +40,7 @@ namespace UnityEngine.Networking
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            var op = new UnityWebRequestAsyncOperation { webRequest = this };
+            var op = new UnityWebRequestAsyncOperation();
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
                 error = "Cannot resolve destination host";
@@ -69,7 +68,5 @@ namespace UnityEngine.Networking
             });
             return op;
         }
-
-        public void Dispose() { }
     }
 }

@@ -26,12 +26,8 @@ namespace UnityEngine
             else if (o is Component c && Alive(c)) c.gameObject.RemoveComponent(c);
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            if (original is GameObject g) return (T)(Object)Views.Build(g.view);
-            var copy = Views.Build(((Component)(Object)original).gameObject.view);
-            return (T)(Object)copy.GetComponent(original.GetType());
-        }
+        /// <summary>A new copy of a view loaded by Resources.Load.</summary>
+        public static GameObject Instantiate(GameObject original) => Views.Build(original.view);
     }
 
     public sealed class GameObject : Object
@@ -146,7 +142,7 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         private Transform _parent;
@@ -157,7 +153,6 @@ namespace UnityEngine
         public Transform parent { get => _parent; set => SetParent(value); }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public void SetParent(Transform p)
         {
@@ -181,7 +176,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => PlayerLoop.StartCoroutine(this, routine);
     }
 
-    public sealed class Coroutine { internal bool done; }
+    public sealed class Coroutine { }
 
     public class YieldInstruction { }
 

@@ -23,7 +23,6 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
             public Func<bool> wait;
-            public readonly Coroutine handle = new Coroutine();
         }
 
         sealed class MainThreadContext : SynchronizationContext
@@ -105,7 +104,7 @@ namespace UnityEngine
             var r = new Routine { owner = owner };
             r.stack.Push(routine);
             if (Step(r)) routines.Add(r);
-            return r.handle;
+            return new Coroutine();
         }
 
         static bool Step(Routine r)
@@ -123,7 +122,7 @@ namespace UnityEngine
                 if (!moved)
                 {
                     r.stack.Pop();
-                    if (r.stack.Count == 0) { r.handle.done = true; return false; }
+                    if (r.stack.Count == 0) return false;
                     continue;
                 }
                 switch (top.Current)
@@ -131,7 +130,6 @@ namespace UnityEngine
                     case IEnumerator nested: r.stack.Push(nested); continue;
                     case WaitForSeconds w: var until = time + w.seconds; r.wait = () => time >= until; return true;
                     case AsyncOperation op: r.wait = () => op.isDone; return true;
-                    case Coroutine c: r.wait = () => c.done; return true;
                     default: return true;
                 }
             }

@@ -11,11 +11,8 @@ public class BaseSDKManager<T> where T : new()
 
 public class FacebookSDKManager : BaseSDKManager<FacebookSDKManager>
 {
-    public bool isLoggedIn { get; private set; }
-
     public void RetrieveLoginStatus(Action onRetrieved)
     {
-        isLoggedIn = false;
         Debug.Log("Facebook: no account is signed in");
         onRetrieved?.Invoke();
     }
