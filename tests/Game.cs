@@ -83,6 +83,13 @@ public sealed class Game : IDisposable
         if (takeReward) Tap("Home/UIRoot/ChestPlayingUI", "CloseRewardPage");
     }
 
+    public void ChangeNickName(string nickName)
+    {
+        Tap(UserInfo, "ChangeNickName");
+        Type(W + "/ChangeNickName/Input", nickName);
+        Tap(W + "/ChangeNickName", "ConfirmChangeNickName");
+    }
+
     public void LogIn(string name, string password, string button = "ClickLogIn")
     {
         Button(button);

@@ -68,14 +68,10 @@ public class RuleTests
     {
         using var game = new Game();
         game.SignUp("player01", "secret01");
-        game.Tap(UserInfo, "ChangeNickName");
-        game.Type(W + "/ChangeNickName/Input", "Bobby");
-        game.Tap(W + "/ChangeNickName", "ConfirmChangeNickName");
+        game.ChangeNickName("Bobby");
         game.LogOut();
 
-        game.Tap(UserInfo, "ChangeNickName");
-        game.Type(W + "/ChangeNickName/Input", "Bobby");
-        game.Tap(W + "/ChangeNickName", "ConfirmChangeNickName");
+        game.ChangeNickName("Bobby");
         Assert.Equal("This nickname is already taken.", game.PopupText);
         Assert.StartsWith("Guest", game.Label(UserInfo + "/NickName/Label"));
         Assert.False(Services.GetJinxUserInfoService().GetNickNameIsChange());

@@ -8,9 +8,7 @@ public class SettingsPageTests
     public void ChangeNicknameStoresItAndOnlyOnce()
     {
         using var game = new Game();
-        game.Tap(UserInfo, "ChangeNickName");
-        game.Type(W + "/ChangeNickName/Input", "Bobby");
-        game.Tap(W + "/ChangeNickName", "ConfirmChangeNickName");
+        game.ChangeNickName("Bobby");
 
         Assert.Equal("Bobby", game.Label(UserInfo + "/NickName/Label"));
         Assert.Equal(Core.Kernel.Cipher.Base64Ex.Encode("Bobby"), (string)game.Server.User(UserId)["nick_name"]);

@@ -58,12 +58,7 @@ namespace UnityEngine
 
         internal void AwakeTree()
         {
-            foreach (var c in components.ToArray())
-            {
-                if (c.awoken) continue;
-                c.awoken = true;
-                PlayerLoop.Call(c, "Awake");
-            }
+            foreach (var c in components.ToArray()) Awake(c);
             foreach (var t in transform.children.ToArray())
                 if (t.gameObject.active) t.gameObject.AwakeTree();
         }
@@ -77,8 +72,15 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
-            if (activeInHierarchy) { c.awoken = true; PlayerLoop.Call(c, "Awake"); }
+            if (activeInHierarchy) Awake(c);
             return c;
+        }
+
+        static void Awake(Component c)
+        {
+            if (c.awoken) return;
+            c.awoken = true;
+            PlayerLoop.Call(c, "Awake");
         }
 
         internal void RemoveComponent(Component c)

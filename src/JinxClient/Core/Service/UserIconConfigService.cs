@@ -4,9 +4,11 @@ using UnityEngine;
 
 public class UserIconConfigService
 {
+    private List<string> morenUserIconList;
+
     /// <summary>The default head icons; their names start with "a".</summary>
     public List<string> GetMorenUserIconList()
     {
-        return JArray.Parse(Resources.Load<TextAsset>("Data/UserIcon").text).ToObject<List<string>>();
+        return morenUserIconList ??= JArray.Parse(Resources.Load<TextAsset>("Data/UserIcon").text).ToObject<List<string>>();
     }
 }
