@@ -35,11 +35,20 @@ public class AccountTests
 
         game.Button("Language");
         Assert.True(game.Shown(W + "/Language"));
+        Assert.Equal("Language", game.Label(W + "/Title/Label"));
         game.Back();
         Assert.False(game.Shown(W + "/Language"));
+        Assert.False(game.Shown(W + "/Title"));
         Assert.True(game.Shown(B + "/ClickSignUp"));
+
+        game.Button("ShouGan");
+        game.Back();
+        Assert.False(game.Shown(S + "/ShouGan"));
+        Assert.Equal(0f, GameObject.Find(C).transform.localPosition.x);
         game.Back();
         Assert.False(game.Shown(S));
+        game.Back();
+        Assert.DoesNotContain("Exception", game.Log.ToString());
     }
 
     [Fact]
@@ -173,16 +182,18 @@ public class AccountTests
         Assert.Equal("fb", game.Sprite(C + "/Buttons/Third/Spr1"));
         game.Tap(C + "/Buttons/Third/Spr1", "OnClick");
         Assert.Contains("Facebook: no account is signed in", game.Log.ToString());
+        game.Tap("Home", "BindAccountFail", "Sign-in cancelled");
+        Assert.Equal("Sign-in cancelled", game.PopupText);
         Assert.False(JinxUser.GetJinxUserByJson(true).IsBindThirdIdBy("fb"));
+        game.ClosePopup();
 
-        GameGate.ThidID = "10203";
-        bool bound = false;
-        GameGate.sharedInstance.BindThirdID(GameGate.ThidID, "fb", () => bound = true, null);
-        game.Run();
+        game.BindFacebook("10203");
 
-        Assert.True(bound);
+        Assert.Equal("Diamonds x200", game.Label("Home/UIRoot/ChestPlayingUI/RewardPage/Label"));
+        game.Tap("Home/UIRoot/ChestPlayingUI", "CloseRewardPage");
+        Assert.Equal("fb_10203", JinxUser.GetJinxUserByJson(true).third_id);
         Assert.Equal("fb_10203", (string)game.Server.User(UserId)["third_id"]);
-        game.Tap(C + "/Buttons/Third/Spr1", "OnClick");
+        game.Button("AccountBindThird");
         Assert.Equal("This account is already bound.", game.PopupText);
     }
 
@@ -192,14 +203,20 @@ public class AccountTests
         using var game = new Game();
         game.SignUp("player01", "secret01");
         string account = UserId;
-        GameGate.sharedInstance.BindThirdID("10203", "fb", null, null);
-        game.Run();
+        game.BindFacebook("10203");
         game.LogOut();
         Assert.NotEqual(account, UserId);
 
         game.Button("ClickLogIn");
-        GameGate.ThidID = "10203";
-        game.Tap("Home", "SwitchAccountSuccess", PlatformName.fb);
+        game.Tap("Home", "CheckLogInFacebook");
+        game.Tap("Home", "ThirdSignInSuccess", "55555");
+        game.Tap("Home", "SwitchAccountSuccess", "fb");
+        Assert.Equal("Log out?", game.Label(S + "/WarningWindow/Tips1"));
+        game.Tap(S + "/WarningWindow", "ClickCloseBtn");
+
+        game.Tap("Home", "ThirdSignInSuccess", "10203");
+        game.Tap("Home", "SwitchAccountSuccess", "fb");
+        Assert.Equal("Log in to this account?", game.Label(S + "/WarningWindow/Tips1"));
         game.Confirm();
 
         Assert.Equal(account, UserId);

@@ -98,6 +98,14 @@ public sealed class Game : IDisposable
         Tap(SL, "ClickLogIn");
     }
 
+    /// <summary>Facebook's bind button, then the sign-in SDK's answers: signed in as id, bound.</summary>
+    public void BindFacebook(string id)
+    {
+        Tap(C + "/Buttons/Third/Spr1", "OnClick");
+        Tap("Home", "ThirdSignInSuccess", id);
+        Tap("Home", "BindAccountSuccess", "fb");
+    }
+
     public void LogOut()
     {
         Button("AccountControl");
@@ -110,6 +118,12 @@ public sealed class Game : IDisposable
         PlayerLoop.Reset();
         Console.SetOut(console);
         Server.Dispose();
-        try { Directory.Delete(dir, true); } catch (IOException) { }
+        try
+        {
+            Directory.Delete(dir, true);
+        }
+        catch (IOException)
+        {
+        }
     }
 }

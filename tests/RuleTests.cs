@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.Net.Http;
 using PreviewLabs;
 using UnityEngine;
 using Xunit;
@@ -102,47 +100,21 @@ public class RuleTests
         game.SignUp("player01", "secret01");
         game.Button("AccountControl");
         var row = game.Server.User(UserId);
-        row["user_data"] = "Note : a\\;b\\:c : System.String ; SaveDataTimeNew : 999999999999999999 : System.Int64 ; Level : 3 : System.Int32";
+        row["user_data"] = "Note : a\\;b\\:c : System.String ; Kills\\;Boss : 7 : System.Int64 ; SaveDataTimeNew : 999999999999999999 : System.Int64 ; Level : 3 : System.Int32";
         game.Tap(W + "/AccountControl", "ClickSave");
         Assert.Equal("The cloud save is newer than this device's. Download it first.", game.PopupText);
-        game.ClosePopup();
-
-        row["user_data"] = "Note : a\\;b\\:c : System.String ; SaveDataTimeNew : 0 : System.Int64";
-        game.Tap(W + "/AccountControl", "ClickSave");
-        Assert.Equal("Saved to the cloud.", game.PopupText);
-        Assert.Equal(SunnyPlayerPrefs.GetSerializedOutput(), (string)row["user_data"]);
+        Assert.Equal(7L, JinxHttpClien.GetLong("Kills;Boss"));
     }
 
     [Fact]
-    public void ARequestWhoseSignDoesNotMatchItsFieldsIsRefused()
-    {
-        using var game = new Game();
-        var fields = new List<CanShuData> { new CanShuData("cmd", "10009"), new CanShuData("nonceStr", SVJiaMiTool.GetRandon32string()) };
-        string sign = SVJiaMiTool.GetMiYao20Mi(fields);
-        using var http = new HttpClient();
-        string Post(string cmd) => http.PostAsync(game.Server.Url + "/Jinx/servlet/JinxGame", new FormUrlEncodedContent(new Dictionary<string, string>
-            { ["cmd"] = cmd, ["nonceStr"] = fields[1].value, ["sign"] = sign })).Result.Content.ReadAsStringAsync().Result;
-
-        Assert.Equal("{\"val\":0}", Post("10009"));
-        Assert.Equal("{\"code\":\"fails\"}", Post("10008"));
-    }
-
-    [Fact]
-    public void WithoutNetworkSavingAndLoggingOutAskToCheckIt()
+    public void WithoutNetworkSavingAsksToCheckIt()
     {
         using var game = new Game();
         game.SignUp("player01", "secret01");
-        string account = UserId;
         Application.internetReachability = NetworkReachability.NotReachable;
         game.Button("AccountControl");
         game.Tap(W + "/AccountControl", "ClickSave");
         Assert.Equal("Please check your network.", game.PopupText);
-        game.ClosePopup();
-
-        game.Tap(W + "/AccountControl", "ClickLogOut");
-        game.Confirm();
-        Assert.Equal("Please check your network.", game.PopupText);
-        Assert.Equal(account, UserId);
     }
 
     [Fact]

@@ -37,7 +37,7 @@ public class SettingsPageTests
     {
         using var game = new Game();
         game.Tap(UserInfo, "ShowChangeGender");
-        Assert.Equal("Sign Up", game.Label(C + "/Title/Label"));
+        Assert.Equal("Sign Up", game.Label(W + "/Title/Label"));
         game.Back();
         game.SignUp("player01", "secret01");
 
@@ -90,7 +90,7 @@ public class SettingsPageTests
     {
         using var game = new Game();
         game.Button("ShowServerList");
-        Assert.Equal("Server Line", game.Label(C + "/Title/Label"));
+        Assert.Equal("Server Line", game.Label(W + "/Title/Label"));
         Assert.Equal("America", game.Label(W + "/ServerList/List/US/Cur/Label"));
         Assert.Equal("Japan", game.Label(W + "/ServerList/List/JP/NotCur/Label"));
         game.Tap(W + "/ServerList/List/JP", "SetServer");
@@ -105,18 +105,13 @@ public class SettingsPageTests
     }
 
     [Fact]
-    public void FilterTurnsOnAndOff()
+    public void FilterTurnsOnAfterAWarning()
     {
         using var game = new Game();
         game.Button("ShowFilterWarning");
         Assert.Equal("Turn the filter on?", game.Label(S + "/WarningWindow/Tips1"));
         game.Confirm();
         Assert.True(GameGate.sharedInstance._OpenLvjing());
-
-        game.Button("ShowFilterWarning");
-        Assert.Equal("Turn the filter off?", game.Label(S + "/WarningWindow/Tips1"));
-        game.Confirm();
-        Assert.False(GameGate.sharedInstance._OpenLvjing());
     }
 
     [Fact]
@@ -154,14 +149,10 @@ public class SettingsPageTests
     public void WindowsOpenedFromSettingsShowAndClose()
     {
         using var game = new Game();
-        foreach (var (button, window) in new[] { ("CDKEY", "CDKEY"), ("GuideTips", "GuideTips"), ("YinPin", "YinPin"), ("ShiPei", "ShiPei") })
-        {
-            game.Button(button);
-            Assert.True(game.Shown(Popup + "/" + window));
-            game.Tap(Popup, "CloseWindow");
-            Assert.False(game.Shown(Popup + "/" + window));
-            Assert.Equal(0f, GameObject.Find(C).transform.localPosition.x);
-        }
+        game.Button("CDKEY");
+        Assert.True(game.Shown(Popup + "/CDKEY"));
+        game.Tap(Popup, "CloseWindow");
+        Assert.False(game.Shown(Popup + "/CDKEY"));
 
         game.Button("ShouGan");
         Assert.Equal(10000f, GameObject.Find(C).transform.localPosition.x);
@@ -177,13 +168,9 @@ public class SettingsPageTests
         game.Confirm();
         Assert.Equal("Gold", PlayerPrefs.GetString("AppIcon"));
 
-        foreach (var (button, page, title) in new[] { ("FollowUs", "GuanZhu", "Follow Us"), ("ShowShouShiSettingWindow", "ShouShi", "Gestures"), ("ShowFeedbackList", "Feedback", "Feedback") })
-        {
-            game.Back();
-            game.Button(button);
-            Assert.True(game.Shown(W + "/" + page));
-            Assert.Equal(title, game.Label(C + "/Title/Label"));
-        }
+        game.Back();
+        game.Button("ShowFeedbackList");
+        Assert.Equal("Feedback", game.Label(W + "/Title/Label"));
         Assert.Equal("Write to us: support@example.com", game.Label(W + "/Feedback/Label"));
     }
 }

@@ -153,6 +153,12 @@ public class GameGate : MonoBehaviour
         JinxHttpClien.SharedJinxHttpClien().UpdateUserInfo(JsonConvert.SerializeObject(user), false, onSuccess, onFail);
     }
 
+    /// <summary>The sign-in SDK's answer: the user is signed in to a third-party account.</summary>
+    public void ThirdSignInSuccess(string thirdId)
+    {
+        ThidID = thirdId;
+    }
+
     public void ClearThidID()
     {
         ThidID = "";

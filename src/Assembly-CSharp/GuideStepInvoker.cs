@@ -11,7 +11,6 @@ public static class GuideStepInvoker
 
     public static void StartGuide(JiangXiaoBaiXiaoBaiModule module, int step, GameObject target, Action onShow, Action onFinish, bool isForce)
     {
-        JinxGuideComService.CurGuideStep = step;
         onShow?.Invoke();
     }
 }

@@ -12,6 +12,7 @@ public class MgrLoadScene
     {
         GameObject home = instance.home = new GameObject("Home");
         home.AddComponent<JinxSwichThirdAccount>();
+        home.AddComponent<JinxBindThirdAccount>();
         GameObject uiRoot = new GameObject("UIRoot");
         uiRoot.transform.parent = home.transform;
         SettingUIManager settingUIManager = uiRoot.AddComponent<SettingUIManager>();
@@ -19,7 +20,7 @@ public class MgrLoadScene
         ResourceManager.LoadPrefab("UI/JinxCommonPopup", null, uiRoot.transform);
         ResourceManager.LoadPrefab("UI/ChestPlayingUI", null, uiRoot.transform);
         ResourceManager.LoadPrefab("UI/PermissionWindow", permissionWindow =>
-            home.AddComponent<GameGate>().Boot(permissionWindow.GetComponent<PermissionWindow>(), () => settingUIManager.JinxSettingUIShow(null, null)), uiRoot.transform);
+            home.AddComponent<GameGate>().Boot(permissionWindow.GetComponent<PermissionWindow>(), () => settingUIManager.JinxSettingUIShow(null, () => AlneNorADManager.SetonClickAndBackBth(null))), uiRoot.transform);
     }
 
     /// <summary>Destroys the scene and builds it again.</summary>

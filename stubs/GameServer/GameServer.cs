@@ -42,8 +42,14 @@ public sealed class GameServer : IDisposable
         while (listener.IsListening)
         {
             HttpListenerContext context;
-            try { context = await listener.GetContextAsync(); }
-            catch (Exception) { return; }
+            try
+            {
+                context = await listener.GetContextAsync();
+            }
+            catch (Exception)
+            {
+                return;
+            }
             string answer;
             try
             {
@@ -138,7 +144,11 @@ public sealed class GameServer : IDisposable
                 return Des("1");
             }
             case "/Jinx/servlet/JinxGame":
-                if (form["cmd"] == "10008") { bossKills++; return "{\"code\":\"true\"}"; }
+                if (form["cmd"] == "10008")
+                {
+                    bossKills++;
+                    return "{\"code\":\"true\"}";
+                }
                 if (form["cmd"] == "10009") return new JObject { ["val"] = bossKills }.ToString(Formatting.None);
                 return Fails;
         }

@@ -37,7 +37,11 @@ static class Program
                 break;
             case "type":
                 UIInput input = target.GetComponent<UIInput>();
-                if (input == null) { Console.WriteLine("No input at " + words[1]); return; }
+                if (input == null)
+                {
+                    Console.WriteLine("No input at " + words[1]);
+                    return;
+                }
                 string rest = line.Substring(line.IndexOf(words[1], StringComparison.Ordinal) + words[1].Length);
                 input.value = rest.StartsWith(' ') ? rest.Substring(1) : rest;
                 input.UpdateLabel();

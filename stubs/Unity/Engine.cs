@@ -7,14 +7,18 @@ using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
         static string path;
         public static string persistentDataPath
         {
-            get { Directory.CreateDirectory(path ??= Path.Combine(AppContext.BaseDirectory, "PlayerData")); return path; }
+            get
+            {
+                Directory.CreateDirectory(path ??= Path.Combine(AppContext.BaseDirectory, "PlayerData"));
+                return path;
+            }
             set => path = value;
         }
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -41,10 +45,21 @@ namespace UnityEngine
             }
         }
 
-        static void Set(string key, JToken value) { Data[key] = value; Save(); }
+        static void Set(string key, JToken value)
+        {
+            Data[key] = value;
+            Save();
+        }
+
         public static void Save() => File.WriteAllText(Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"), Data.ToString());
         public static bool HasKey(string key) => Data[key] != null;
-        public static void DeleteKey(string key) { Data.Remove(key); Save(); }
+
+        public static void DeleteKey(string key)
+        {
+            Data.Remove(key);
+            Save();
+        }
+
         public static string GetString(string key, string defaultValue = "") => (string)Data[key] ?? defaultValue;
         public static void SetString(string key, string value) => Set(key, value);
         public static int GetInt(string key, int defaultValue = 0) => (int?)Data[key] ?? defaultValue;
@@ -110,7 +125,7 @@ namespace UnityEngine
             var go = new GameObject((string)j["name"] ?? "GameObject") { active = parent != null && ((bool?)j["active"] ?? true) };
             if (parent != null) go.transform.parent = parent;
             foreach (var p in (j["components"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
-                binds.Add((p.Name == "Transform" ? go.transform : go.AddComponent(TypeOf(p.Name)), (JObject)p.Value));
+                binds.Add((go.AddComponent(TypeOf(p.Name)), (JObject)p.Value));
             foreach (JObject child in j["children"] ?? new JArray()) Create(child, go.transform, binds);
             return go;
         }
@@ -119,12 +134,24 @@ namespace UnityEngine
         {
             if (!types.TryGetValue(name, out var t))
             {
-                t = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch { return Type.EmptyTypes; } })
+                t = AppDomain.CurrentDomain.GetAssemblies().SelectMany(Types)
                     .FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x))
                     ?? throw new InvalidOperationException("No component type " + name);
                 types[name] = t;
             }
             return t;
+        }
+
+        static Type[] Types(System.Reflection.Assembly a)
+        {
+            try
+            {
+                return a.GetTypes();
+            }
+            catch (Exception)
+            {
+                return Type.EmptyTypes;
+            }
         }
 
         static void Bind(GameObject root, Component c, JProperty p)
@@ -144,7 +171,13 @@ namespace UnityEngine
     public struct Vector3
     {
         public float x, y, z;
-        public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+        public Vector3(float x, float y, float z)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+        }
+
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 zero => new Vector3(0, 0, 0);
     }
@@ -152,7 +185,13 @@ namespace UnityEngine
     public struct Color32
     {
         public byte r, g, b, a;
-        public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+        public Color32(byte r, byte g, byte b, byte a)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.a = a;
+        }
     }
 
     public class Font : Object

@@ -20,7 +20,7 @@ public class UISprite : UIWidget
 
 public class UIInput : MonoBehaviour
 {
-    public enum InputType { Standard, AutoCorrect, Password }
+    public enum InputType { Standard, Password }
 
     public string value = "";
     public InputType inputType;

@@ -34,7 +34,6 @@ namespace UnityEngine.Networking
         public int timeout { get; set; }
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
         public string error { get; private set; }
-        public long responseCode { get; private set; }
 
         public static UnityWebRequest Post(string uri, WWWForm form) => new UnityWebRequest { url = uri, form = form };
 
@@ -54,9 +53,8 @@ namespace UnityEngine.Networking
                 try
                 {
                     var answer = await client.PostAsync(url, new FormUrlEncodedContent(form.fields), cts.Token).ConfigureAwait(false);
-                    responseCode = (long)answer.StatusCode;
                     downloadHandler.text = await answer.Content.ReadAsStringAsync().ConfigureAwait(false);
-                    if (!answer.IsSuccessStatusCode) error = "HTTP/1.1 " + responseCode + " " + answer.ReasonPhrase;
+                    if (!answer.IsSuccessStatusCode) error = "HTTP/1.1 " + (int)answer.StatusCode + " " + answer.ReasonPhrase;
                 }
                 catch (OperationCanceledException) { error = "Request timeout"; }
                 catch (Exception e) { error = e.Message; }

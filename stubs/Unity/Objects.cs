@@ -16,14 +16,12 @@ namespace UnityEngine
         static bool Alive(Object o) => !(o is null) && !o.destroyed;
         public static bool operator ==(Object a, Object b) => Alive(a) || Alive(b) ? ReferenceEquals(a, b) : true;
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => Alive(o);
         public override bool Equals(object o) => ReferenceEquals(this, o);
         public override int GetHashCode() => base.GetHashCode();
 
         public static void Destroy(Object o)
         {
             if (o is GameObject g) g.DestroyNow();
-            else if (o is Component c && Alive(c)) c.gameObject.RemoveComponent(c);
         }
 
         /// <summary>A new copy of a view loaded by Resources.Load.</summary>
@@ -119,8 +117,7 @@ namespace UnityEngine
         static object Convert(object value, Type type)
         {
             if (value == null || type.IsInstanceOfType(value)) return value;
-            if (type.IsEnum) return Enum.Parse(type, value.ToString());
-            return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
+            return type.IsEnum ? Enum.Parse(type, value.ToString()) : value;
         }
 
         /// <summary>The active object at a path of names from a scene root, as "Root/Child/Grandchild".</summary>
@@ -158,9 +155,15 @@ namespace UnityEngine
 
         public void SetParent(Transform p)
         {
-            if (_parent is null) PlayerLoop.roots.Remove(gameObject); else _parent.children.Remove(this);
+            if (_parent is null)
+                PlayerLoop.roots.Remove(gameObject);
+            else
+                _parent.children.Remove(this);
             _parent = p;
-            if (p is null) PlayerLoop.roots.Add(gameObject); else p.children.Add(this);
+            if (p is null)
+                PlayerLoop.roots.Add(gameObject);
+            else
+                p.children.Add(this);
             if (gameObject.activeInHierarchy) gameObject.AwakeTree();
         }
 

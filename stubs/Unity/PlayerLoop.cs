@@ -30,7 +30,6 @@ namespace UnityEngine
             readonly Queue<(SendOrPostCallback, object)> queue = new Queue<(SendOrPostCallback, object)>();
             public int Count { get { lock (queue) return queue.Count; } }
             public override void Post(SendOrPostCallback d, object state) { lock (queue) queue.Enqueue((d, state)); }
-            public override void Send(SendOrPostCallback d, object state) => d(state);
             public void Run()
             {
                 for (int n = Count; n > 0; n--)
@@ -127,9 +126,16 @@ namespace UnityEngine
                 }
                 switch (top.Current)
                 {
-                    case IEnumerator nested: r.stack.Push(nested); continue;
-                    case WaitForSeconds w: var until = time + w.seconds; r.wait = () => time >= until; return true;
-                    case AsyncOperation op: r.wait = () => op.isDone; return true;
+                    case IEnumerator nested:
+                        r.stack.Push(nested);
+                        continue;
+                    case WaitForSeconds w:
+                        var until = time + w.seconds;
+                        r.wait = () => time >= until;
+                        return true;
+                    case AsyncOperation op:
+                        r.wait = () => op.isDone;
+                        return true;
                     default: return true;
                 }
             }
@@ -137,7 +143,11 @@ namespace UnityEngine
 
         internal static bool Guard(Action a)
         {
-            try { a(); return true; }
+            try
+            {
+                a();
+                return true;
+            }
             catch (Exception e)
             {
                 Debug.LogError((e is TargetInvocationException && e.InnerException != null ? e.InnerException : e).ToString());

@@ -56,8 +56,11 @@ public static class FlurryStatisticsGame
 
 public static class AlnenorAccountManger
 {
-    public static string UserOpenID { get; private set; }
-    public static Enum UserLoginType { get; private set; }
-    public static void SetUserOpenID(string openId) => UserOpenID = openId;
-    public static void SetUserLoginType(Enum loginType) => UserLoginType = loginType;
+    public static void SetUserOpenID(string openId)
+    {
+    }
+
+    public static void SetUserLoginType(Enum loginType)
+    {
+    }
 }

@@ -7,8 +7,6 @@ public class JinxServerTimeServiceImpl
     public static readonly CultureInfo cultureInfo = CultureInfo.InvariantCulture;
 
     private long offsetMs;
-    private int serverZone;
-    private long refreshRankTime;
     private int battleTimes;
 
     private static long LocalMs => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
@@ -21,12 +19,10 @@ public class JinxServerTimeServiceImpl
     public void SetSvTime(string svTimeMs, int zone)
     {
         offsetMs = long.Parse(svTimeMs, cultureInfo) - LocalMs;
-        serverZone = zone;
     }
 
     public void SetRefreshRankTime(long time, bool isNotify)
     {
-        refreshRankTime = time;
     }
 
     public void SetBattleTimes(bool isAdd)

@@ -4,7 +4,11 @@ public class DataBinderFactory
 
     public static DataBinderFactory SharedDataBinderFactory()
     {
-        return _sharedFactory ??= new DataBinderFactory();
+        if (_sharedFactory == null)
+        {
+            _sharedFactory = new DataBinderFactory();
+        }
+        return _sharedFactory;
     }
 
     public void DestoryDataBinderFactory()

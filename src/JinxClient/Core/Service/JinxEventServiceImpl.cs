@@ -7,7 +7,17 @@ public class JinxEventServiceImpl
     private static JinxEventServiceImpl _sharedInstance;
     private bool isDownLoadingEventList;
 
-    public static JinxEventServiceImpl sharedInstance => _sharedInstance ??= new JinxEventServiceImpl();
+    public static JinxEventServiceImpl sharedInstance
+    {
+        get
+        {
+            if (_sharedInstance == null)
+            {
+                _sharedInstance = new JinxEventServiceImpl();
+            }
+            return _sharedInstance;
+        }
+    }
 
     public static void ClearsharedInstance()
     {

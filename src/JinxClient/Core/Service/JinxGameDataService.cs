@@ -7,7 +7,17 @@ public class JinxGameDataService
 {
     private static JObject languageTable;
 
-    private static JObject LanguageTable => languageTable ??= JObject.Parse(Resources.Load<TextAsset>("Data/Language").text);
+    private static JObject LanguageTable
+    {
+        get
+        {
+            if (languageTable == null)
+            {
+                languageTable = JObject.Parse(Resources.Load<TextAsset>("Data/Language").text);
+            }
+            return languageTable;
+        }
+    }
 
     /// <summary>The text of the key in the language (the current one by default); the key itself when the table lacks it.</summary>
     public string GetLanguage(string key, string language = null)

@@ -11,7 +11,11 @@ public class JinxServiceFactory
 
     public static JinxServiceFactory SharedJinxServiceFactory()
     {
-        return _sharedFactory ??= new JinxServiceFactory();
+        if (_sharedFactory == null)
+        {
+            _sharedFactory = new JinxServiceFactory();
+        }
+        return _sharedFactory;
     }
 
     /// <summary>Drops every service, so that each reads the freshly loaded save.</summary>
@@ -30,20 +34,83 @@ public class JinxServiceFactory
         return (T)service;
     }
 
-    public JinxUserInfoService GetJinxUserInfoService() => Get<JinxUserInfoServiceImpl>();
-    public JinxGameDataService GetJinxGameDataService() => Get<JinxGameDataService>();
-    public GameDataLocal GetGameDataLocal() => Get<GameDataLocal>();
-    public AudioService GetAudioService() => Get<AudioService>();
-    public AudioConfig GetCurAudioConfig() => Get<AudioConfig>();
-    public UserIconDataService GetUserIconDataService() => Get<UserIconDataService>();
-    public GameStatisticsServiceImpl GetGameStatisticsService() => Get<GameStatisticsServiceImpl>();
-    public YueKaDataManager GetYueKaDataManager() => Get<YueKaDataManager>();
-    public HuoBiDataService GetHuoBiDataService() => Get<HuoBiDataService>();
-    public ZuoLuoDataService GetZuoLuoDataService() => Get<ZuoLuoDataService>();
-    public ShanZhiDataService GetShanZhiDataService() => Get<ShanZhiDataService>();
-    public JinxUserService GetJinxUserService() => Get<JinxUserService>();
-    public NewbieGuideService GetNewbieGuideService() => Get<NewbieGuideService>();
-    public FunctionOpenService GetFunctionOpenService() => Get<FunctionOpenService>();
-    public JinxEventServiceImpl GetJinxEventService() => JinxEventServiceImpl.sharedInstance;
-    public JinxMessageServiceImpl GetJinxMessageService() => Get<JinxMessageServiceImpl>();
+    public JinxUserInfoService GetJinxUserInfoService()
+    {
+        return Get<JinxUserInfoServiceImpl>();
+    }
+
+    public JinxGameDataService GetJinxGameDataService()
+    {
+        return Get<JinxGameDataService>();
+    }
+
+    public GameDataLocal GetGameDataLocal()
+    {
+        return Get<GameDataLocal>();
+    }
+
+    public AudioService GetAudioService()
+    {
+        return Get<AudioService>();
+    }
+
+    public AudioConfig GetCurAudioConfig()
+    {
+        return Get<AudioConfig>();
+    }
+
+    public UserIconDataService GetUserIconDataService()
+    {
+        return Get<UserIconDataService>();
+    }
+
+    public GameStatisticsServiceImpl GetGameStatisticsService()
+    {
+        return Get<GameStatisticsServiceImpl>();
+    }
+
+    public YueKaDataManager GetYueKaDataManager()
+    {
+        return Get<YueKaDataManager>();
+    }
+
+    public HuoBiDataService GetHuoBiDataService()
+    {
+        return Get<HuoBiDataService>();
+    }
+
+    public ZuoLuoDataService GetZuoLuoDataService()
+    {
+        return Get<ZuoLuoDataService>();
+    }
+
+    public ShanZhiDataService GetShanZhiDataService()
+    {
+        return Get<ShanZhiDataService>();
+    }
+
+    public JinxUserService GetJinxUserService()
+    {
+        return Get<JinxUserService>();
+    }
+
+    public NewbieGuideService GetNewbieGuideService()
+    {
+        return Get<NewbieGuideService>();
+    }
+
+    public FunctionOpenService GetFunctionOpenService()
+    {
+        return Get<FunctionOpenService>();
+    }
+
+    public JinxEventServiceImpl GetJinxEventService()
+    {
+        return JinxEventServiceImpl.sharedInstance;
+    }
+
+    public JinxMessageServiceImpl GetJinxMessageService()
+    {
+        return Get<JinxMessageServiceImpl>();
+    }
 }

@@ -9,6 +9,10 @@ public class UserIconConfigService
     /// <summary>The default head icons; their names start with "a".</summary>
     public List<string> GetMorenUserIconList()
     {
-        return morenUserIconList ??= JArray.Parse(Resources.Load<TextAsset>("Data/UserIcon").text).ToObject<List<string>>();
+        if (morenUserIconList == null)
+        {
+            morenUserIconList = JArray.Parse(Resources.Load<TextAsset>("Data/UserIcon").text).ToObject<List<string>>();
+        }
+        return morenUserIconList;
     }
 }

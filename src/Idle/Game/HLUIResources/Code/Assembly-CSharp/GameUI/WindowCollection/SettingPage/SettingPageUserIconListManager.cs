@@ -7,14 +7,10 @@ public class SettingPageUserIconListManager : MonoBehaviour
     [SerializeField] private GameObject IconList;
 
     private Action<UserIcon> mOnSelectIcon;
-    private Action mMoveOutSettingPage;
-    private Action mMoveInSettingPage;
 
     public void InitUserIconListManager(Action<UserIcon> onSelectIcon, Action moveOutSettingPage, Action moveInSettingPage)
     {
         mOnSelectIcon = onSelectIcon;
-        mMoveOutSettingPage = moveOutSettingPage;
-        mMoveInSettingPage = moveInSettingPage;
     }
 
     public void ShowUserIconList()
@@ -35,15 +31,5 @@ public class SettingPageUserIconListManager : MonoBehaviour
     private void SelectIcon(string iconName)
     {
         mOnSelectIcon?.Invoke(JinxServiceFactory.SharedJinxServiceFactory().GetUserIconDataService().GetUserIconBySpriteName(iconName));
-    }
-
-    private void ShowIconPreview()
-    {
-        mMoveOutSettingPage?.Invoke();
-    }
-
-    private void CloseIconPreview()
-    {
-        mMoveInSettingPage?.Invoke();
     }
 }

@@ -18,6 +18,7 @@ public class VwDialogs4ShouGanControl : MonoBehaviour
     {
         mOnClose = onClose;
         gameObject.SetActive(true);
+        AlneNorADManager.SetonClickAndBackBth(CloseShouGan);
         ShowShouGanValue();
     }
 
