@@ -153,6 +153,7 @@ public class SettingsPageTests
         Assert.True(game.Shown(Popup + "/CDKEY"));
         game.Tap(Popup, "CloseWindow");
         Assert.False(game.Shown(Popup + "/CDKEY"));
+        Assert.Equal(0f, GameObject.Find(C).transform.localPosition.x);
 
         game.Button("ShouGan");
         Assert.Equal(10000f, GameObject.Find(C).transform.localPosition.x);
