@@ -92,6 +92,13 @@ public class AccountTests
         game.Confirm();
         Assert.Equal(first, UserId);
         Assert.Equal("player01", JinxUser.GetJinxUserByJson(true).userName);
+
+        game.LogOut();
+        string guest = UserId;
+        game.Server.User(first)["user_data"] = "[]";
+        game.LogIn("player01", "secret01");
+        game.Confirm();
+        Assert.Equal(guest, UserId);
     }
 
     [Fact]
@@ -173,6 +180,12 @@ public class AccountTests
         Assert.Equal(200, Services.GetHuoBiDataService().GetDiamondCount());
         Assert.Equal("player01", JinxUser.GetJinxUserByJson(true).userName);
         Assert.True(game.Shown(B + "/AccountControl"));
+
+        string local = SunnyPlayerPrefs.GetSerializedOutput();
+        game.Server.User(UserId)["user_data"] = "[]";
+        game.Button("ClickDownloadData");
+        game.Confirm();
+        Assert.Equal(local, SunnyPlayerPrefs.GetSerializedOutput());
     }
 
     [Fact]

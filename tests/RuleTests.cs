@@ -91,6 +91,11 @@ public class RuleTests
         game.Tap(W + "/AccountControl", "ClickSave");
         Assert.Equal("The cloud save is newer than this device's. Download it first.", game.PopupText);
         Assert.Equal(cloud, (string)game.Server.User(UserId)["user_data"]);
+
+        game.ClosePopup();
+        game.Server.User(UserId)["user_data"] = "not a save";
+        game.Tap(W + "/AccountControl", "ClickSave");
+        Assert.Equal("not a save", (string)game.Server.User(UserId)["user_data"]);
     }
 
     [Fact]

@@ -385,7 +385,7 @@ public class JinxHttpClien : ViewBase
 
                                  if (indexType == 0 || indexType == 1)
                                  {
-                                     tempTime = JObject.Parse(tempDataStr)[GameStatisticsServiceImpl.SAVEDATA_TIME_KEY_NEW].ToObject<string>();
+                                     tempTime = JObject.Parse(tempDataStr)[GameStatisticsServiceImpl.SAVEDATA_TIME_KEY_NEW]?.ToObject<string>();
                                  }
                                  else
                                  {
@@ -396,6 +396,11 @@ public class JinxHttpClien : ViewBase
                              }
                              catch (Exception)
                              {
+                                 if (isShowTip)
+                                 {
+                                     JinxCommonPopup.jinxCommonPopupInstance.ShowSimplePopupByLocalKey("NotZuixinDataPopoutWindow");
+                                 }
+                                 return;
                              }
 
                              if (string.IsNullOrEmpty(tempTime))
@@ -858,6 +863,10 @@ public class JinxHttpClien : ViewBase
     }
     public void LoadGameSave(bool goLoadScene = true)
     {
+        if (!string.IsNullOrEmpty(GAMESAVE))
+        {
+            JObject.Parse(GAMESAVE);
+        }
         _ClearData();
         FirstLoadGameSave();
 
@@ -869,6 +878,10 @@ public class JinxHttpClien : ViewBase
     }
     public void LoadGameSaveNotGoLoadScene()
     {
+        if (!string.IsNullOrEmpty(GAMESAVE))
+        {
+            JObject.Parse(GAMESAVE);
+        }
         _ClearData();
         FirstLoadGameSave();
 
@@ -1306,6 +1319,10 @@ public class JinxHttpClien : ViewBase
         isSync = isSync | isSyncAccountSaveData;
         if (isSync)
         {
+            if (!string.IsNullOrEmpty(joUser["user_name"].ToString()) && !string.IsNullOrEmpty(joUser["user_data"].ToString()))
+            {
+                JObject.Parse(joUser["user_data"].ToString());
+            }
             _ClearData();
             if (string.IsNullOrEmpty(joUser["user_name"].ToString()))
             {

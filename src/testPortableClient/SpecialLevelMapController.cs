@@ -97,6 +97,7 @@ public class SpecialLevelMapController: MonoBehaviour
                 break;
         }
 
+        SetColor(Map0, Map0.Equals(CurActiveObj));
         SetColor(Map1, Map1.Equals(CurActiveObj));
         SetColor(Map2, Map2.Equals(CurActiveObj));
         SetColor(Map3, Map3.Equals(CurActiveObj));

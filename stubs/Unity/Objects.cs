@@ -24,6 +24,9 @@ namespace UnityEngine
             if (o is GameObject g) g.DestroyNow();
         }
 
+        /// <summary>Keeps the object across scene loads; a scene load here (MgrLoadScene) destroys only the scene it built.</summary>
+        public static void DontDestroyOnLoad(Object target) { }
+
         /// <summary>A new copy of a view loaded by Resources.Load.</summary>
         public static GameObject Instantiate(GameObject original) => Views.Build(original.view);
     }

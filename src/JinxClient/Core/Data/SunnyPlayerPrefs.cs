@@ -68,11 +68,9 @@ namespace PreviewLabs
 
         public static void SetSerializedInput(string text)
         {
+            JObject input = string.IsNullOrEmpty(text) ? new JObject() : JObject.Parse(text);
             Save.RemoveAll();
-            if (!string.IsNullOrEmpty(text))
-            {
-                Save.Merge(JObject.Parse(text));
-            }
+            Save.Merge(input);
             Flush();
         }
 

@@ -12,6 +12,7 @@ public class ViewBase : MonoBehaviour
             if (_gobjMgr == null)
             {
                 _gobjMgr = new GameObject("GameMgr");
+                DontDestroyOnLoad(_gobjMgr);
             }
             return _gobjMgr;
         }

@@ -460,7 +460,6 @@ public class SettingUiController : MonoBehaviour
 	public void LogOut()
 	{
 		FlurryStatisticsGame.Setting_Btn_Signup_info(1, 0, 1, 0, 0);
-		GameGate.sharedInstance.ClearThidID();
 		if (SingtonBasics<SDKGameCenter>.sharedInstance.m_isThird)
 		{
 			if (Application.internetReachability != NetworkReachability.NotReachable)
@@ -482,6 +481,7 @@ public class SettingUiController : MonoBehaviour
 	{
 		if (Application.internetReachability != NetworkReachability.NotReachable)
 		{
+			GameGate.sharedInstance.ClearThidID();
 			JinxHttpClien.SharedJinxHttpClien().CleanGAMESAVE();
 			GameGate.sharedInstance.CFLogOut(true);
 		}
