@@ -863,10 +863,7 @@ public class JinxHttpClien : ViewBase
     }
     public void LoadGameSave(bool goLoadScene = true)
     {
-        if (!string.IsNullOrEmpty(GAMESAVE))
-        {
-            JObject.Parse(GAMESAVE);
-        }
+        SunnyPlayerPrefs.ParseSerializedInput(GAMESAVE);
         _ClearData();
         FirstLoadGameSave();
 
@@ -878,10 +875,7 @@ public class JinxHttpClien : ViewBase
     }
     public void LoadGameSaveNotGoLoadScene()
     {
-        if (!string.IsNullOrEmpty(GAMESAVE))
-        {
-            JObject.Parse(GAMESAVE);
-        }
+        SunnyPlayerPrefs.ParseSerializedInput(GAMESAVE);
         _ClearData();
         FirstLoadGameSave();
 
@@ -1319,9 +1313,9 @@ public class JinxHttpClien : ViewBase
         isSync = isSync | isSyncAccountSaveData;
         if (isSync)
         {
-            if (!string.IsNullOrEmpty(joUser["user_name"].ToString()) && !string.IsNullOrEmpty(joUser["user_data"].ToString()))
+            if (!string.IsNullOrEmpty(joUser["user_name"].ToString()))
             {
-                JObject.Parse(joUser["user_data"].ToString());
+                SunnyPlayerPrefs.ParseSerializedInput(joUser["user_data"].ToString());
             }
             _ClearData();
             if (string.IsNullOrEmpty(joUser["user_name"].ToString()))

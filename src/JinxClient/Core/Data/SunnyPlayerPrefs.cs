@@ -66,9 +66,15 @@ namespace PreviewLabs
             return Save.ToString(Formatting.None);
         }
 
+        /// <summary>The save held in a cloud text: an empty text is an empty save; a text that is no JSON object throws.</summary>
+        public static JObject ParseSerializedInput(string text)
+        {
+            return string.IsNullOrEmpty(text) ? new JObject() : JObject.Parse(text);
+        }
+
         public static void SetSerializedInput(string text)
         {
-            JObject input = string.IsNullOrEmpty(text) ? new JObject() : JObject.Parse(text);
+            JObject input = ParseSerializedInput(text);
             Save.RemoveAll();
             Save.Merge(input);
             Flush();
