@@ -180,8 +180,7 @@ public class JinxHttpClien : ViewBase
                                              }
                                          }
 
-                                         string backUserId;
-                                         backUserId = SecretKeyFactory.DESDeCode(responseText);
+                                         string backUserId = SecretKeyFactory.DESDeCode(responseText);
 
                                          if (!string.IsNullOrEmpty(backUserId) && backUserId != "-1")
                                          {
@@ -242,8 +241,7 @@ public class JinxHttpClien : ViewBase
 
     private string LocalCountry()
     {
-        string localCountry = GetSevShowCountryName(GameGate.GetCountryFromSystem());
-        return localCountry;
+        return GetSevShowCountryName(GameGate.GetCountryFromSystem());
     }
 
     private string QixunCountry()
@@ -541,8 +539,7 @@ public class JinxHttpClien : ViewBase
                                                      }
                                                  }
 
-                                                 string backUserId;
-                                                 backUserId = SecretKeyFactory.DESDeCode(responseText);
+                                                 string backUserId = SecretKeyFactory.DESDeCode(responseText);
 
                                                  if (backUserId != "0")
                                                  {
@@ -776,8 +773,7 @@ public class JinxHttpClien : ViewBase
 
             try
             {
-                var enStr = responseText;
-                JObject backUserJson = JObject.Parse(SecretKeyFactory.DESDeCode(enStr));
+                JObject backUserJson = JObject.Parse(SecretKeyFactory.DESDeCode(responseText));
 
 
 
@@ -1263,8 +1259,7 @@ public class JinxHttpClien : ViewBase
             {
                 //随机头像
                 List<string> tempListHeadIcon = BrireRel.SingleTon<UserIconConfigService>.ShareSingleTon.GetMorenUserIconList();
-                string tempRandomHeadIcon = tempListHeadIcon[UnityEngine.Random.Range(0, tempListHeadIcon.Count)];
-                jinxUser.picString = tempRandomHeadIcon;
+                jinxUser.picString = tempListHeadIcon[UnityEngine.Random.Range(0, tempListHeadIcon.Count)];
             }
 
             //用户名不为第三方id,不做修改,以服务器获取为准
@@ -1482,8 +1477,7 @@ public class JinxHttpClien : ViewBase
     {
 
         List<string> tempList = BrireRel.SingleTon<UserIconConfigService>.ShareSingleTon.GetMorenUserIconList();
-        string tempRandom = tempList[UnityEngine.Random.Range(0, tempList.Count)];
-        user.picString = tempRandom;
+        user.picString = tempList[UnityEngine.Random.Range(0, tempList.Count)];
         user.nickName = _nickName;
         user.userName = _unique;
         user.passWord = _unique;
@@ -1504,10 +1498,6 @@ public class JinxHttpClien : ViewBase
         JinxServerTimeServiceImpl.SharedJinxServerTimeService.SetBattleTimes(true);
         user.third_id = "";
         user.third_id_01 = "";
-
-        int gainCoinCountVar = HuoBiDataService.GetCoinCount();
-
-        int gainDiamondCountVar = HuoBiDataService.GetDiamondCount();
 
         return user;
     }

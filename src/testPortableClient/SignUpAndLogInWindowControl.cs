@@ -119,11 +119,8 @@ public class SignUpAndLogInWindowControl : MonoBehaviour
     private void ClickLogIn()
     {
         JinxUser user = new JinxUser();
-        string accountName = "";
-        string accountPs = "";
-
-        accountName = usernameLabel.value.Trim();
-        accountPs = passwordLabel.value.Trim();
+        string accountName = usernameLabel.value.Trim();
+        string accountPs = passwordLabel.value.Trim();
         if (string.IsNullOrEmpty(accountName) || string.IsNullOrEmpty(accountPs))
         {
             string Tips = JinxServiceFactory.SharedJinxServiceFactory().GetJinxGameDataService().GetLanguage("Setting_PasswordEmpty_Tips");

@@ -7,7 +7,7 @@ public class JinxSwichThirdAccount : MonoBehaviour
     bool isDebug;
     void SwitchAccountSuccess(PlatformName appConstant_PlatformName)
     {
-        AppConstant.CurrentPlatformName = (PlatformName)appConstant_PlatformName;
+        AppConstant.CurrentPlatformName = appConstant_PlatformName;
         Log("== AppConstant.CurrentPlatformName==" + AppConstant.CurrentPlatformName);
         ComfirmLogIn();
     }

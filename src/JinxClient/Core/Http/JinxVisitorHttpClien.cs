@@ -565,11 +565,9 @@ private static JinxVisitorHttpClien _shareInstance = null;
         }
 
         JinxUser data2 = new JinxUser();
-        string userInfo = m_mgrUserInfo.GetJinxUserId();
-
         string gamedata = PreviewLabs.SunnyPlayerPrefs.GetSerializedOutput();
 
-        data2.userId = userInfo;
+        data2.userId = userId;
         data2.userData = gamedata;
         data2.userLanguage = GameGate.sharedInstance.strChnid;
 

@@ -2,11 +2,6 @@ using PreviewLabs;
 
 public class HuoBiDataService
 {
-    public int GetCoinCount()
-    {
-        return SunnyPlayerPrefs.Get<int>("CoinCount");
-    }
-
     public int GetDiamondCount()
     {
         return SunnyPlayerPrefs.Get<int>("DiamondCount");

@@ -155,8 +155,7 @@ public class SettingUiController : MonoBehaviour
 
 	public void ChangeAccount()
 	{
-		SignUpAndLogInWindowControl component = SignUpAndLogInPage.GetComponent<SignUpAndLogInWindowControl>();
-		component.IniteWindow(UserChooseAccountType.ChangeAccount, ShowWarningWindowByWindowPage, ShowHidePanel);
+		SignUpAndLogInPage.GetComponent<SignUpAndLogInWindowControl>().IniteWindow(UserChooseAccountType.ChangeAccount, ShowWarningWindowByWindowPage, ShowHidePanel);
 		ShowPage(SignUpAndLogInPage, gameDataService.GetLanguage("NewSettingWindowTittle_LogIn"));
 	}
 
@@ -219,8 +218,7 @@ public class SettingUiController : MonoBehaviour
 		if (AppIconPage == null)
 		{
 			JinxCommonPopup.JuhuaShow();
-			SettingPageChangeAppIcon component = await ViewBaseEx.AddChildEx<SettingPageChangeAppIcon>(WindowParent.transform, "UI/Setting/ChangeAppIcon");
-			AppIconPage = component;
+			AppIconPage = await ViewBaseEx.AddChildEx<SettingPageChangeAppIcon>(WindowParent.transform, "UI/Setting/ChangeAppIcon");
 			AppIconPage.InitAppIconManager(ShowWarningWindowByWindowPage);
 			JinxCommonPopup.JuhuaHide();
 		}
@@ -247,15 +245,13 @@ public class SettingUiController : MonoBehaviour
 
 	public void ClickLogIn()
 	{
-		SignUpAndLogInWindowControl component = SignUpAndLogInPage.GetComponent<SignUpAndLogInWindowControl>();
-		component.IniteWindow(UserChooseAccountType.LogIn, ShowWarningWindowByWindowPage, ShowHidePanel);
+		SignUpAndLogInPage.GetComponent<SignUpAndLogInWindowControl>().IniteWindow(UserChooseAccountType.LogIn, ShowWarningWindowByWindowPage, ShowHidePanel);
 		ShowPage(SignUpAndLogInPage, gameDataService.GetLanguage("NewSettingWindowTittle_LogIn"));
 	}
 
 	public void ClickSignUp()
 	{
-		SignUpAndLogInWindowControl component = SignUpAndLogInPage.GetComponent<SignUpAndLogInWindowControl>();
-		component.IniteWindow(UserChooseAccountType.SignIn, ShowWarningWindowByWindowPage, ShowHidePanel);
+		SignUpAndLogInPage.GetComponent<SignUpAndLogInWindowControl>().IniteWindow(UserChooseAccountType.SignIn, ShowWarningWindowByWindowPage, ShowHidePanel);
 		ShowPage(SignUpAndLogInPage, gameDataService.GetLanguage("NewSettingWindowTittle_SignUp"));
 		if (isInGuide)
 		{
@@ -690,14 +686,12 @@ public class SettingUiController : MonoBehaviour
 			list.Add(jinxReward);
 			GetRwSetByteFlurry(parts[0], int.Parse(parts[1]));
 		}
-		GameObject gameObject = base.gameObject;
-		gameObject.SetActiveEx(_bool: false);
+		base.gameObject.SetActiveEx(_bool: false);
 		chestPlayingUIManager.chestPlayingUIManagerInstance.SetJinxDuplicateRewardlist(list);
 		chestPlayingUIManager.chestPlayingUIManagerInstance.SetCloseChestPlayingUICallBack(delegate
 		{
 			callBack?.Invoke();
-			GameObject gameObject2 = base.gameObject;
-			gameObject2.SetActiveEx(_bool: true);
+			base.gameObject.SetActiveEx(_bool: true);
 		});
 		chestPlayingUIManager.chestPlayingUIManagerInstance.ShowRewardPage(null, GetRewardWay.Normal);
 	}
