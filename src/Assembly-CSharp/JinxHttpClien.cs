@@ -919,7 +919,7 @@ public class JinxHttpClien : ViewBase
         SunnyPlayerPrefs.DeleteAll();
         JinxServiceFactory.SharedJinxServiceFactory().GetJinxUserService().DeleteUserPlayerprefsOpenKey();
         JinxServiceFactory.SharedJinxServiceFactory().GetNewbieGuideService().SetGuideIndex(-1);
-        SunnyPlayerPrefs.HaiMianBaoBaoBool("FIRST_DELETE_ALL_KEY", true, true);
+        SunnyPlayerPrefs.SetBool("FIRST_DELETE_ALL_KEY", true, true);
         JinxEventServiceImpl.ClearsharedInstance();
         JinxGuideComService.RestGuideStep();
     }
@@ -1110,8 +1110,8 @@ public class JinxHttpClien : ViewBase
         string picString = JinxServiceFactory.SharedJinxServiceFactory().GetUserIconDataService().GetMoRenICON(0);
         string playerName = "GUEST";
 
-        string userOBD = m_mgrUserInfo.GetJinxUserId();
-        if (string.IsNullOrEmpty(userOBD) || "-1".Equals(userOBD))
+        string userId = m_mgrUserInfo.GetJinxUserId();
+        if (string.IsNullOrEmpty(userId) || "-1".Equals(userId))
         {
             yield break;
         }

@@ -29,10 +29,10 @@ public class ServerListController : MonoBehaviour
             }
         }
 
-        bool isNoHaveCurrentBtn = false;
+        bool isCurrentBtn = false;
         for (int i = 0; i < ServerListParent.transform.childCount; i++)
         {
-            isNoHaveCurrentBtn = false;
+            isCurrentBtn = false;
             string SvName = JinxServiceFactory.SharedJinxServiceFactory().GetJinxGameDataService().GetLanguage("SERVERNAME_" + SvNames[i]);
             switch (i % 2)
             {
@@ -49,21 +49,21 @@ public class ServerListController : MonoBehaviour
             ServerListParent.transform.GetChild(i).gameObject.SetActive(true);
             if (SvNames[i] == GameGate.GetCountryInPlayerSelfSet())
             {
-                isNoHaveCurrentBtn = true;
+                isCurrentBtn = true;
             }
-            ServerListParent.transform.GetChild(i).GetComponent<ServerItemController>().IniteBtn(SvNames[i], SvName, isNoHaveCurrentBtn, ShowWarningCallBack);
+            ServerListParent.transform.GetChild(i).GetComponent<ServerItemController>().IniteBtn(SvNames[i], SvName, isCurrentBtn, ShowWarningCallBack);
         }
 
     }
 
     private void AddButton()
     {
-        ResourceManager.LoadPrefab("UI/ServerBtn", LanguageBtn =>
+        ResourceManager.LoadPrefab("UI/ServerBtn", ServerBtn =>
         {
-            LanguageBtn.transform.parent = ServerListParent.transform;
-            LanguageBtn.transform.localScale = Vector3.one;
-            LanguageBtn.transform.localPosition = Vector3.zero;
-            LanguageBtn.transform.localEulerAngles = Vector3.zero;
+            ServerBtn.transform.parent = ServerListParent.transform;
+            ServerBtn.transform.localScale = Vector3.one;
+            ServerBtn.transform.localPosition = Vector3.zero;
+            ServerBtn.transform.localEulerAngles = Vector3.zero;
         }, null);
     }
 }

@@ -44,7 +44,7 @@ namespace PreviewLabs
             Flush();
         }
 
-        public static void HaiMianBaoBaoBool(string key, bool value, bool isSave)
+        public static void SetBool(string key, bool value, bool isSave)
         {
             Set(key, value);
         }

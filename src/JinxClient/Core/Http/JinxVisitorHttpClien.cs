@@ -564,14 +564,14 @@ private static JinxVisitorHttpClien _shareInstance = null;
             yield break;
         }
 
-        JinxUser data2 = new JinxUser();
+        JinxUser jinxUser = new JinxUser();
         string gamedata = PreviewLabs.SunnyPlayerPrefs.GetSerializedOutput();
 
-        data2.userId = userId;
-        data2.userData = gamedata;
-        data2.userLanguage = GameGate.sharedInstance.strChnid;
+        jinxUser.userId = userId;
+        jinxUser.userData = gamedata;
+        jinxUser.userLanguage = GameGate.sharedInstance.strChnid;
 
-        string userJsonString = JsonMapper.ToJson(data2);
+        string userJsonString = JsonMapper.ToJson(jinxUser);
 
         List<CanShuData> allCanshu = new List<CanShuData>();
         WWWForm wForm = new WWWForm();
@@ -620,8 +620,8 @@ private static JinxVisitorHttpClien _shareInstance = null;
 
                 if (!string.IsNullOrEmpty(DESDedata) && DESDedata != "-1")
                 {
-                    JinxHttpClien.SharedJinxHttpClien().ID = data2.userId;
-                    JinxHttpClien.SharedJinxHttpClien().GAMESAVE = data2.userData;
+                    JinxHttpClien.SharedJinxHttpClien().ID = jinxUser.userId;
+                    JinxHttpClien.SharedJinxHttpClien().GAMESAVE = jinxUser.userData;
 
                     SuccessCallBack?.Invoke();
                 }

@@ -313,26 +313,26 @@ public class SettingUiController : MonoBehaviour
 		ReturnToButtonPage();
 	}
 
-	private VwDialogs4ShouGanControl ShowGanWindow;
+	private VwDialogs4ShouGanControl ShouGanWindow;
 
 	public void ShowShouGanWindow()
 	{
-		if (ShowGanWindow == null)
+		if (ShouGanWindow == null)
 		{
 			ViewBaseEx.AddChildEx<VwDialogs4ShouGanControl>(base.transform, "UI/ShouGan", delegate(VwDialogs4ShouGanControl obj)
 			{
-				ShowGanWindow = obj;
-				ShowGanWindow.transform.localPosition = new Vector3(0f, 0f, 0f);
-				ShowGanWindow.Init();
+				ShouGanWindow = obj;
+				ShouGanWindow.transform.localPosition = Vector3.zero;
+				ShouGanWindow.Init();
 				MoveOutSettingPage();
-				ShowGanWindow.ShowShowGanControl(OnCloseShouGanWindow);
+				ShouGanWindow.ShowShouGanControl(OnCloseShouGanWindow);
 				mAudioService.PlayYinXiao("KejiTaskIn", 0.6f);
 			});
 		}
 		else
 		{
 			MoveOutSettingPage();
-			ShowGanWindow.ShowShowGanControl(OnCloseShouGanWindow);
+			ShouGanWindow.ShowShouGanControl(OnCloseShouGanWindow);
 			mAudioService.PlayYinXiao("KejiTaskIn", 0.6f);
 		}
 	}

@@ -14,7 +14,7 @@ public class VwDialogs4ShouGanControl : MonoBehaviour
         ShowShouGanValue();
     }
 
-    public void ShowShowGanControl(Action onClose)
+    public void ShowShouGanControl(Action onClose)
     {
         mOnClose = onClose;
         gameObject.SetActive(true);
