@@ -363,9 +363,9 @@ public class SettingUiController : MonoBehaviour
 
 	private void ClickDownloadData()
 	{
-		string language = JinxServiceFactory.SharedJinxServiceFactory().GetJinxGameDataService().GetLanguage("Setting_WRNING_DownLoadData_Tips0");
-		string arg = "[FF7878]" + JinxServiceFactory.SharedJinxServiceFactory().GetJinxGameDataService().GetLanguage("Setting_WRNING_DownLoadData_Tips1");
-		ShowWarningWindow(language, arg, DownLoadDataCallBack, SetAndBackToHideSetting);
+		string warningTips1 = JinxServiceFactory.SharedJinxServiceFactory().GetJinxGameDataService().GetLanguage("Setting_WRNING_DownLoadData_Tips0");
+		string warningTips2 = "[FF7878]" + JinxServiceFactory.SharedJinxServiceFactory().GetJinxGameDataService().GetLanguage("Setting_WRNING_DownLoadData_Tips1");
+		ShowWarningWindow(warningTips1, warningTips2, DownLoadDataCallBack, SetAndBackToHideSetting);
 	}
 
 	private void DownLoadDataCallBack()
@@ -382,10 +382,10 @@ public class SettingUiController : MonoBehaviour
 
 	private void ShowFilterWarning()
 	{
-		string language = JinxServiceFactory.SharedJinxServiceFactory().GetJinxGameDataService().GetLanguage("Setting_WRNING_OpenLvJing_Tips");
-		string language2 = JinxServiceFactory.SharedJinxServiceFactory().GetJinxGameDataService().GetLanguage("Setting_WRNING_CloseLvJing_Tips");
-		string text = (GameGate.sharedInstance._OpenLvjing() ? language2 : language);
-		ShowWarningWindow(text, "", ClickFilterCallBack, SetAndBackToHideSetting);
+		string openTips = JinxServiceFactory.SharedJinxServiceFactory().GetJinxGameDataService().GetLanguage("Setting_WRNING_OpenLvJing_Tips");
+		string closeTips = JinxServiceFactory.SharedJinxServiceFactory().GetJinxGameDataService().GetLanguage("Setting_WRNING_CloseLvJing_Tips");
+		string warningTips = (GameGate.sharedInstance._OpenLvjing() ? closeTips : openTips);
+		ShowWarningWindow(warningTips, "", ClickFilterCallBack, SetAndBackToHideSetting);
 	}
 
 	private void ClickFilterCallBack()
@@ -426,16 +426,16 @@ public class SettingUiController : MonoBehaviour
 
 	public void OnlyClickLogOut()
 	{
-		string language = JinxServiceFactory.SharedJinxServiceFactory().GetJinxGameDataService().GetLanguage("Setting_WRNING_Loginout_Tips0");
-		string arg = "[FF7878]" + JinxServiceFactory.SharedJinxServiceFactory().GetJinxGameDataService().GetLanguage("Setting_WRNING_Loginout_Tips1");
-		ShowWarningWindow(language, arg, SaveDataAndLogOut, SetAndBackToHideSetting);
+		string warningTips1 = JinxServiceFactory.SharedJinxServiceFactory().GetJinxGameDataService().GetLanguage("Setting_WRNING_Loginout_Tips0");
+		string warningTips2 = "[FF7878]" + JinxServiceFactory.SharedJinxServiceFactory().GetJinxGameDataService().GetLanguage("Setting_WRNING_Loginout_Tips1");
+		ShowWarningWindow(warningTips1, warningTips2, SaveDataAndLogOut, SetAndBackToHideSetting);
 	}
 
 	public void ClickLogOut()
 	{
-		string language = JinxServiceFactory.SharedJinxServiceFactory().GetJinxGameDataService().GetLanguage("Setting_WRNING_Loginout_Tips0");
-		string arg = "[FF7878]" + JinxServiceFactory.SharedJinxServiceFactory().GetJinxGameDataService().GetLanguage("Setting_WRNING_Loginout_Tips1");
-		ShowWarningWindow(language, arg, SaveDataAndLogOut, SetAndBackToHideSetting);
+		string warningTips1 = JinxServiceFactory.SharedJinxServiceFactory().GetJinxGameDataService().GetLanguage("Setting_WRNING_Loginout_Tips0");
+		string warningTips2 = "[FF7878]" + JinxServiceFactory.SharedJinxServiceFactory().GetJinxGameDataService().GetLanguage("Setting_WRNING_Loginout_Tips1");
+		ShowWarningWindow(warningTips1, warningTips2, SaveDataAndLogOut, SetAndBackToHideSetting);
 	}
 
 	public void ClickGameCenterLogin()
